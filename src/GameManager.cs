@@ -1,11 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Countdown is the ad-continue offer after a mistake; Unpause is the countdown after a continue is
-/// granted; BeforeCountDown covers the 1.5 s wait after a wrong tap.
-/// </summary>
-public enum GameState { Idle, LoadingQueue, InGame, Countdown, GameOver, WatchingVideo, Paused, Unpause, BeforeCountDown}
-
 public class GameManager : MonoBehaviour {
 
     /// <summary>
