@@ -263,24 +263,21 @@ public class StoreController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Starts at index 1 because theme 0 needs no unlock. The loop returns before reaching the last
-    /// index, so the final theme's achievement is never sent here.
+    /// Starts at index 1 because theme 0 needs no unlock, and reports every theme the score reaches,
+    /// the last one included.
     /// </summary>
     public void UnlockThemeAchievements(int score)
     {
         int atual = 1;
         while (score >= backgroundUnlockPoints[atual])
         {
+            SocialController.instance.UnlockBackgroundAchievement(atual);
+            Analytics.instance.LogEvent("Unlock Theme", backgroundNames[atual], "Player unlocked theme", 1);
+
             if (atual < backgroundUnlockPoints.Length - 1)
-            {
-                SocialController.instance.UnlockBackgroundAchievement(atual);
-                Analytics.instance.LogEvent("Unlock Theme", backgroundNames[atual], "Player unlocked theme", 1);
                 atual++;
-            }
             else
-            {
                 return;
-            }
         }
     }
 
