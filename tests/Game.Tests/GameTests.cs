@@ -23,6 +23,7 @@ public class GameTests
         Play.Launch();
         Play.Run("store", "play");
         Assert.Equal(GameState.LoadingQueue, Play.Game.State);
+        Assert.False(Play.Game.cameraAnimator.GetBool("menu"));
         Play.Run("wait 1.5");
         Assert.Equal(GameState.InGame, Play.Game.State);
         Assert.True(Timer.instance.isOn);
