@@ -19,8 +19,9 @@ public static class Commands
         line = line.Trim();
         int frames = 1;
         string said = null;
-        if (line.StartsWith("wait "))
-            frames = (int)Math.Round(float.Parse(line.Substring(5), CultureInfo.InvariantCulture) / Scenes.FrameSeconds);
+        float seconds;
+        if (line.StartsWith("wait ") && float.TryParse(line.Substring(5), NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+            frames = (int)Math.Round(seconds / Scenes.FrameSeconds);
         else if (line != "show")
             said = Do(line);
         for (int i = 0; i < frames; i++)
