@@ -224,7 +224,6 @@ namespace UnityEngine
                 part.destroyed = true;
             go.transform.parent = null;
             objects.Remove(go);
-            invokes.RemoveAll(i => i.owner.gameObject == go);
         }
     }
 
