@@ -67,8 +67,7 @@ public static class Scenes
 
     static GameObject Prefab(string name, bool monster)
     {
-        GameObject go = Make(name);
-        go.AddComponent<SpriteRenderer>().sprite = Art(name);
+        GameObject go = Prop(name);
         go.AddComponent<Animator>();
         CharacterController character = go.AddComponent<CharacterController>();
         character.IsMonster = monster;

@@ -35,7 +35,10 @@ namespace GooglePlayGames
             return Instance;
         }
 
-        static Dictionary<string, long> Board(string id)
+        /// <summary>
+        /// The best score of each player on the leaderboard.
+        /// </summary>
+        public static Dictionary<string, long> Board(string id)
         {
             if (!Leaderboards.ContainsKey(id))
                 Leaderboards[id] = new Dictionary<string, long>();
@@ -65,8 +68,10 @@ namespace GooglePlayGames
         public void ReportScore(long score, string board, Action<bool> callback)
         {
             bool signedIn = user.authenticated;
-            if (signedIn && (!Board(board).ContainsKey(PlayerId) || Board(board)[PlayerId] < score))
-                Board(board)[PlayerId] = score;
+            Dictionary<string, long> scores = Board(board);
+            long best;
+            if (signedIn && (!scores.TryGetValue(PlayerId, out best) || best < score))
+                scores[PlayerId] = score;
             Engine.Later(() => callback(signedIn));
         }
 

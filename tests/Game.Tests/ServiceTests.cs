@@ -9,12 +9,7 @@ using Xunit;
 
 public class ServiceTests
 {
-    static Dictionary<string, long> Board()
-    {
-        if (!PlayGamesPlatform.Leaderboards.ContainsKey("ANDROID_LEADERBOARD_ID"))
-            PlayGamesPlatform.Leaderboards["ANDROID_LEADERBOARD_ID"] = new Dictionary<string, long>();
-        return PlayGamesPlatform.Leaderboards["ANDROID_LEADERBOARD_ID"];
-    }
+    static Dictionary<string, long> Board() { return PlayGamesPlatform.Board("ANDROID_LEADERBOARD_ID"); }
 
     static Dictionary<string, double> Achievements { get { return PlayGamesPlatform.Achievements; } }
 
