@@ -40,7 +40,9 @@ public static class Commands
             case "right": return Tap(0.75f);
             case "left": return Tap(0.25f);
             case "back":
+                // Held for one frame, then let go in the command's own frame.
                 Engine.HoldKey(KeyCode.Escape);
+                Engine.Frame(Scenes.FrameSeconds);
                 return null;
             case "store":
                 return Press(store.storeButton.gameObject, () => { ui.ShowStoreScreen(); store.EnterStore(); });

@@ -3,8 +3,8 @@ using UnityEngine.Advertisements;
 using GoogleMobileAds.Api;
 
 /// <summary>
-/// Rewarded videos come from Unity Ads; interstitials come from AdMob and are requested once at
-/// start.
+/// Rewarded videos come from Unity Ads; interstitials come from AdMob and are requested at start
+/// and after each one is shown.
 /// </summary>
 public class AdsController : MonoBehaviour {
 
@@ -26,7 +26,12 @@ public class AdsController : MonoBehaviour {
 		{
 			instance = this;
 		}
-		// Persists across scene loads; a second copy is not destroyed and also persists.
+		else
+		{
+			Destroy(gameObject);
+			return;
+		}
+		// Persists across scene loads; a second copy is destroyed.
 		DontDestroyOnLoad(gameObject);
 		
 		// The Android id is always used; the iOS id is never read.
@@ -134,10 +139,11 @@ public class AdsController : MonoBehaviour {
 	
 	public void ShowAdMobInterstitial ()
 	{
-		// Shows only if loading has finished; nothing here loads another ad after one is shown.
+		// Shows only if loading has finished, then requests the next one.
 		if (interstitial.IsLoaded())
 		{
 			interstitial.Show();
+			RequestInterstitial();
 		}
 	}
 }

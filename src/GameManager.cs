@@ -120,7 +120,7 @@ public class GameManager : MonoBehaviour {
 
     void Paused()
     {
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             Resume();
         }
@@ -138,7 +138,7 @@ public class GameManager : MonoBehaviour {
 
     void InGame()
     {
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             Pause();
         }

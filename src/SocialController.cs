@@ -87,6 +87,11 @@ public class SocialController : MonoBehaviour
         {
             instance = this;
         }
+        else
+        {
+            Destroy(gameObject);
+            return;
+        }
         
         // Always the Android leaderboard, matching the Play Games platform activated below.
         leaderboardId = leaderboardIdAndroid;
@@ -233,7 +238,7 @@ public class SocialController : MonoBehaviour
 
         // Reads the list as already loaded, not after the report above, so the theme unlocks only
         // when the matching background was done earlier.
-        if (loadedAchievements.Exists(p => p.id == backgroundAchievs[characterNumber] && p.completed == true))
+        if (loadedAchievements != null && loadedAchievements.Exists(p => p.id == backgroundAchievs[characterNumber] && p.completed == true))
         {
             UnlockThemeAchievement(characterNumber);
         }
@@ -263,7 +268,7 @@ public class SocialController : MonoBehaviour
 
         // Same rule in reverse: the theme also needs the character with the same number to be
         // completed.
-        if (loadedAchievements.Exists(p => p.id == charAchievs[backgroundNumber] && p.completed == true))
+        if (loadedAchievements != null && loadedAchievements.Exists(p => p.id == charAchievs[backgroundNumber] && p.completed == true))
         {
             UnlockThemeAchievement(backgroundNumber);
         }

@@ -153,7 +153,7 @@ public class UIController : MonoBehaviour
         else if (PlayerPrefs.GetInt("SelectedBackground") == 1)
         {
             ParteCasteloOpacidade.SetActiveRecursively(false);
-            ParteCasteloOpacidadeCorrente.SetActiveRecursively(true);
+            ParteCasteloOpacidadeCorrente.SetActiveRecursively(false);
             ParteBarcoOpacidade.SetActiveRecursively(true);
         }
     }

@@ -20,6 +20,7 @@ namespace UnityEngine
         internal static readonly List<Invoked> invokes = new List<Invoked>();
         internal static readonly List<Touch> touches = new List<Touch>();
         internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
+        internal static readonly HashSet<KeyCode> keysBefore = new HashSet<KeyCode>();
         static readonly List<Routine> routines = new List<Routine>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
@@ -71,6 +72,7 @@ namespace UnityEngine
             answers.Clear();
             touches.Clear();
             keys.Clear();
+            keysBefore.Clear();
             loading = null;
             Time.timeScale = 1f;
             Time.time = 0;
@@ -82,7 +84,7 @@ namespace UnityEngine
         public static void Tap(Vector2 position) { touches.Add(new Touch { fingerId = touches.Count, phase = TouchPhase.Began, position = position }); }
 
         /// <summary>
-        /// A key held down for the next frame.
+        /// A key held down for the next frame; held in the frame before too, it is not pressed anew.
         /// </summary>
         public static void HoldKey(KeyCode key) { keys.Add(key); }
 
@@ -132,6 +134,8 @@ namespace UnityEngine
             }
 
             touches.Clear();
+            keysBefore.Clear();
+            keysBefore.UnionWith(keys);
             keys.Clear();
             foreach (Object obj in destroyQueue.ToList())
                 Kill(obj);

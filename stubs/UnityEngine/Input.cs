@@ -13,6 +13,8 @@ namespace UnityEngine
         public static Touch GetTouch(int index) { return Engine.touches[index]; }
 
         public static bool GetKey(KeyCode key) { return Engine.keys.Contains(key); }
+
+        public static bool GetKeyDown(KeyCode key) { return Engine.keys.Contains(key) && !Engine.keysBefore.Contains(key); }
     }
 
     public struct Touch

@@ -135,6 +135,12 @@ public class GameTests
         Assert.Equal(GameState.Paused, Play.Game.State);
         Play.Run("back");
         Assert.Equal(GameState.InGame, Play.Game.State);
+        for (int frame = 0; frame < 2; frame++)
+        {
+            Engine.HoldKey(KeyCode.Escape);
+            Engine.Frame(Scenes.FrameSeconds);
+        }
+        Assert.Equal(GameState.Paused, Play.Game.State);
     }
 
     [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using GoogleMobileAds.Api;
 using GooglePlayGames;
 using UnityEngine;
 using UnityEngine.Advertisements;
@@ -155,9 +156,11 @@ public class ServiceTests
         Play.EndAt(1);
         Assert.True(AdsController.instance.interstitial.IsLoaded());
         Play.Run("gameover store", "play", "wait 2.5");
+        InterstitialAd shown = AdsController.instance.interstitial;
         Play.EndAt(1);
-        Assert.False(AdsController.instance.interstitial.IsLoaded());
+        Assert.False(shown.IsLoaded());
         Assert.Equal(0f, PlayerPrefs.GetFloat("TimePlayed"));
+        Assert.True(AdsController.instance.interstitial.IsLoaded());
     }
 
     [Fact]
