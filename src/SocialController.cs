@@ -191,9 +191,7 @@ public class SocialController : MonoBehaviour
 
     void UnlockThemesAndChars ()
     {
-        string [] charAchievements = new string[5];
-
-        charAchievements = androidCharAchievements;
+        string [] charAchievements = androidCharAchievements;
 
         // A completed character achievement at index i sets the "Character" + i key, e.g. the
         // second id sets "Character1" to 1.
@@ -220,11 +218,8 @@ public class SocialController : MonoBehaviour
             return;
         }
 
-        string [] charAchievs = new string[4];
-        string [] backgroundAchievs = new string[4];
-
-        charAchievs = androidCharAchievements;
-        backgroundAchievs = androidBackgroundAchievements;
+        string [] charAchievs = androidCharAchievements;
+        string [] backgroundAchievs = androidBackgroundAchievements;
 
         // Each successful report reloads achievements, which reapplies local character unlocks.
         Social.ReportProgress(charAchievs[characterNumber],100d, success => 
@@ -251,11 +246,8 @@ public class SocialController : MonoBehaviour
             return;
         }
 
-        string [] charAchievs = new string[4];
-        string [] backgroundAchievs = new string[4];
-
-        charAchievs = androidCharAchievements;
-        backgroundAchievs = androidBackgroundAchievements;
+        string [] charAchievs = androidCharAchievements;
+        string [] backgroundAchievs = androidBackgroundAchievements;
 
         Social.ReportProgress(backgroundAchievs[backgroundNumber],100d, success => 
         {
@@ -281,9 +273,7 @@ public class SocialController : MonoBehaviour
             return;
         }
 
-        string [] themeAchievements = new string[4];
-
-        themeAchievements = androidThemeAchievements;
+        string [] themeAchievements = androidThemeAchievements;
 
         Social.ReportProgress(themeAchievements[themeNumber],100d, success => 
         {
