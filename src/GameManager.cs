@@ -172,7 +172,7 @@ public class GameManager : MonoBehaviour {
         QueueController.Instance.CleanQueue();
         // Integer division: with DiamondRate 10 a score of 37 gives 3 diamonds; DiamondRate 0
         // throws.
-        MatchDiamonds = (int)(Score / DiamondRate);
+        MatchDiamonds = Score / DiamondRate;
         int totalDiamonds = PlayerPrefs.GetInt("TotalDiamonds");
         totalDiamonds += MatchDiamonds;
         UIController.Instance.UpdateMatchDiamonds(MatchDiamonds);
