@@ -13,7 +13,6 @@ public static class Scenes
     static readonly string[] themes = { "Medieval", "Zombie", "Party", "Ice", "Space" };
     static readonly string[] enemies = { "Ogre", "Zombie", "Nerd", "Yeti", "Alien" };
     static readonly string[] characterNames = { "Knight", "Ricky", "Blonde", "Eskimo", "Astronaut" };
-    static readonly string[] sounds = { "Jump", "FallWater", "FallGarbage", "FallSpace", "GameOver", "Countdown", "ButtonPress", "BuyButton", "BonusDiamonds", "CharacterSwap", "BackgroundSwap" };
 
     public static void Register()
     {
@@ -258,7 +257,8 @@ public static class Scenes
         // Sound, services, input
         GameObject audio = Make("Music");
         audio.AddComponent<AudioSource>();
-        foreach (string sound in sounds)
+        // AudioManager finds one child source by each effect's name.
+        foreach (string sound in System.Enum.GetNames(typeof(SoundEffects)))
             Part<AudioSource>(sound, audio.transform);
         audio.AddComponent<AudioManager>();
         Make("SocialController").AddComponent<SocialController>();
